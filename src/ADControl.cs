@@ -441,15 +441,15 @@ public class ADControl
     {
         NativeCount = 0;
         NativeJson = string.Empty;
-        if (getInstance().Natives.Count > 0)
+        if (Natives.Count > 0)
         {
-            for (int i = 1; i <= getInstance().Natives.Count; i++)
+            for (int i = 0; i < Natives.Count; i++)
             {
-                getInstance().Natives[i - 1].dispose();
-                getInstance().Natives[i - 1] = null;
+                Natives[i].dispose();
+                Natives[i] = null;
             }
         }
-        getInstance().Natives.Clear();
+        Natives.Clear();
     }
 
     /// <summary>
@@ -540,11 +540,11 @@ public class ADControl
     {
         if (Natives.Count > 0)
         {
-            for (int i = 1; i <= Natives.Count; i++)
+            for (int i = 0; i < Natives.Count; i++)
             {
-                if (Natives[i - 1].index == currentIndex)
+                if (Natives[i].index == currentIndex)
                 {
-                    Natives[i - 1].isShow = true;
+                    Natives[i].isShow = true;
                     break;
                 }
             }
@@ -1026,15 +1026,15 @@ public class ADControl
         timeStamp=string.Empty;
         NativeCountInter = 0;
         NativeJsonInter = string.Empty;
-        if (getInstance().NativesInter.Count > 0)
+        if (NativesInter.Count > 0)
         {
-            for (int i = 1; i <= getInstance().NativesInter.Count; i++)
+            for (int i = 0; i < NativesInter.Count; i++)
             {
-                getInstance().NativesInter[i - 1].dispose();
-                getInstance().NativesInter[i - 1] = null;
+                NativesInter[i].dispose();
+                NativesInter[i] = null;
             }
         }
-        getInstance().NativesInter.Clear();
+        NativesInter.Clear();
     }
 
     public void closeNativeDelegateInter(nativeDelegateInter nd)
@@ -1102,11 +1102,11 @@ public class ADControl
     {
         if (NativesInter.Count > 0)
         {
-            for (int i = 1; i <= NativesInter.Count; i++)
+            for (int i = 0; i < NativesInter.Count; i++)
             {
-                if (NativesInter[i - 1].index == currentIndex)
+                if (NativesInter[i].index == currentIndex)
                 {
-                    NativesInter[i - 1].isShow = true;
+                    NativesInter[i].isShow = true;
                     break;
                 }
             }
