@@ -316,8 +316,7 @@ public class ADControl
         {
             // StartTime is set when a load starts, not when it finishes. The 30 second age
             // therefore includes the download time.
-            var dis = Time.time - StartTime;
-            if (dis >= 30)
+            if (Time.time - StartTime >= 30)
             {
                 clearNatives();
                 if (nativeCallBack != null)
@@ -339,8 +338,7 @@ public class ADControl
         }
         else if (NativeState.Equals("android"))
         {
-            var dis = Time.time - StartTime;
-            if (dis >= 30)
+            if (Time.time - StartTime >= 30)
             {
                 clearNatives();
                 if (nativeCallBack != null)
@@ -656,9 +654,7 @@ public class ADControl
             {
                 HomeButtonClass args = new HomeButtonClass();
                 JsonUtility.FromJsonOverwrite(result, args);
-                var temp = args.rightbottom;
-                args = null;
-                if (temp.Equals("1"))
+                if (args.rightbottom.Equals("1"))
                 {
                     return true;
                 }
@@ -757,7 +753,6 @@ public class ADControl
                             }
                         }
                     }
-                    args = null;
                 }
                 catch
                 {
@@ -824,8 +819,7 @@ public class ADControl
             ICryptoTransform decryptor = des.CreateDecryptor();
             byte[] inputBytesTransform = decryptor.TransformFinalBlock(inputBytes, 0, inputBytes.Length);
 
-            string utf8decode = Encoding.UTF8.GetString(inputBytesTransform);
-            return utf8decode;
+            return Encoding.UTF8.GetString(inputBytesTransform);
         }
         catch
         {
@@ -932,8 +926,7 @@ public class ADControl
         }
         else if (NativeStateInter.Equals("ready"))
         {
-            var dis = Time.time - StartTimeInter;
-            if (dis >= 20)
+            if (Time.time - StartTimeInter >= 20)
             {
                 clearNativesInter();
                 if (nativeCallBackInter != null)
