@@ -154,11 +154,11 @@ public class ADControl
         // more than the origin.
         if (BannerHeight > 0)
         {
-            var one = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
-            var two = Camera.main.ScreenToWorldPoint(new Vector3(one.x, one.y + BannerHeight, 0));
+            var origin = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
+            var bannerTop = Camera.main.ScreenToWorldPoint(new Vector3(origin.x, origin.y + BannerHeight, 0));
             // bannerCallBack cannot be null here, because bd was just added. If bd itself is null
             // and nothing else is subscribed, this call throws.
-            bannerCallBack(ADSTATE.SHOW, two.y);
+            bannerCallBack(ADSTATE.SHOW, bannerTop.y);
         }
         else if (BannerHeight == 0)
         {
@@ -196,9 +196,9 @@ public class ADControl
         // Same cached-height dispatch as the overload that takes top.
         if (BannerHeight > 0)
         {
-            var one = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
-            var two = Camera.main.ScreenToWorldPoint(new Vector3(one.x, one.y + BannerHeight, 0));
-            bannerCallBack(ADSTATE.SHOW, two.y);
+            var origin = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
+            var bannerTop = Camera.main.ScreenToWorldPoint(new Vector3(origin.x, origin.y + BannerHeight, 0));
+            bannerCallBack(ADSTATE.SHOW, bannerTop.y);
         }
         else if (BannerHeight == 0)
         {
@@ -251,9 +251,9 @@ public class ADControl
     /// </summary>
     public float bannerRealHeight()
     {
-        var one = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
-        var two = Camera.main.ScreenToWorldPoint(new Vector3(one.x, one.y + BannerHeight, 0));
-        return two.y;
+        var origin = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 0));
+        var bannerTop = Camera.main.ScreenToWorldPoint(new Vector3(origin.x, origin.y + BannerHeight, 0));
+        return bannerTop.y;
     }
 
 
@@ -550,14 +550,14 @@ public class ADControl
         AndroidControl.ShowNativeAdReport(currentIndex);
     }
 
-    private bool isCanShow = false;
+    private bool isCanShowRest = false;
     private bool isShow = false;
     public bool isTempClose = false;
 
     public bool IsCanShowRest
     {
-        get { return isCanShow; }
-        set { isCanShow = value; }
+        get { return isCanShowRest; }
+        set { isCanShowRest = value; }
     }
 
     public bool IsShow
@@ -686,11 +686,11 @@ public class ADControl
         }
     }
     
-    private Dictionary<string, Sprite> spriteList = new Dictionary<string, Sprite>();
+    private Dictionary<string, Sprite> iconSprites = new Dictionary<string, Sprite>();
 
     public Dictionary<string, Sprite> IconSprites
     {
-        get { return spriteList; }
+        get { return iconSprites; }
     }
 
     public delegate void homeButton(string buttonName, params object[] obs);
