@@ -642,8 +642,7 @@ public class ADControl
     public bool CanShowVideo()
     {
         string result = AndroidControl.SafeCall_Return("getHomeButton");
-        // SafeCall_Return is taken to return an empty string, not null, when there is no reply. A
-        // null here would throw before the try block.
+        // SafeCall_Return gives an empty string, not null, when there is no reply.
         if (result.Equals(string.Empty))
         {
             return false;
